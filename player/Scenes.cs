@@ -95,7 +95,7 @@ namespace Player
             "27:~-28,~-109",
             "31:~-8",
             "35:-46,-48,-50,-52,~-55",
-            "39:~-16",
+            "39:~-16,L,R",
             "44:~-17",
             "46:~-23",
             "47:~-31",
@@ -290,8 +290,9 @@ namespace Player
             string extra = m.Groups[5].Success ? m.Groups[5].Value : t == typeof(GameObject) ? "Image" : t.Name;
             if (extra == "Image")
             {
-                o.AddComponent<Image>().sprite = new Sprite(digits ? "0" : "blank");
-                if (digits) { o.AddComponent<Button>(); }
+                bool dial = digits && t == typeof(Image);
+                o.AddComponent<Image>().sprite = new Sprite(dial ? "0" : "blank");
+                if (dial) { o.AddComponent<Button>(); }
             }
             else if (extra != "Transform" && extra != "RectTransform")
             {

@@ -20,7 +20,7 @@ public class ChangeRoom : MonoBehaviour {
 	public int Z0Back = 10;
 
 	void Start () {
-		NazoFlag = new int[50];
+		NazoFlag = new int[200];
 		// ResetData selects the start mode. 1 wipes all progress, -1 seeds progress from the
 		// Debug* keys, and anything else, including a missing key, loads normal saved progress.
 		int ResetFlag = PlayerPrefs.GetInt("ResetData",0);

@@ -69,6 +69,9 @@ public class GuiManager : MonoBehaviour {
     private void Awake() {
         // 色
         int color = PlayerPrefs.GetInt("Color", 0);
+        // 0 turns the colour effect off, and n > 0 uses LUTTexture[n-1], as on the title.
+        ImageCamera.GetComponent<AmplifyColorEffect>().enabled = color != 0;
+        if (color != 0) { ImageCamera.GetComponent<AmplifyColorEffect>().LutTexture = LUTTexture[color - 1]; }
 
         // Both arrays are built from child order, so the room number is the child index.
         // RoomObj[n] and RoomUIObj[n] must describe the same room. Later loops index RoomUIObj
