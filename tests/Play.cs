@@ -43,10 +43,41 @@ namespace GameTests
             return this;
         }
 
+        /// <summary>The last printed subtree whose top line names this object, or the one `back` before it.</summary>
+        public string Tree(string name, int back = 0)
+        {
+            string[] lines = Output.Replace("\r", "").Split('\n');
+            Predicate<string> names = l => l.TrimStart().StartsWith(name + " [") || l.Trim() == name;
+            int top = Array.FindLastIndex(lines, names);
+            for (int i = 0; i < back && top > 0; i++) { top = Array.FindLastIndex(lines, top - 1, names); }
+            if (top < 0) { return null; }
+            int indent = lines[top].Length - lines[top].TrimStart().Length, end = top + 1;
+            while (end < lines.Length && lines[end].Length - lines[end].TrimStart().Length > indent) { end++; }
+            return string.Join("\n", lines[top..end]);
+        }
+
         /// <summary>The line of the last `show` that names this object.</summary>
         public string Line(string name)
         {
             return Output.Split('\n').LastOrDefault(l => l.TrimStart().StartsWith(name + " ") || l.Trim() == name);
         }
+    }
+
+    /// <summary>What a user types for the usual ways into and out of the game.</summary>
+    public static class Steps
+    {
+        public static string Clicks(int n)
+        {
+            return string.Concat(Enumerable.Repeat("click\n", n));
+        }
+
+        /// <summary>New Game, Start, then the opening story clicked through (five lines, two taps each).</summary>
+        public static readonly string NewGame = "press TitleScript.PushGameStart 1\npress TitleScript.PushLoadButton\nwait 1\n" + Clicks(10) + "wait 1\n";
+
+        /// <summary>Continue, Start, then the two-line title story.</summary>
+        public static readonly string Continue = "press TitleScript.PushGameStart 0\npress TitleScript.PushLoadButton\nwait 1\n" + Clicks(4) + "wait 1\n";
+
+        /// <summary>Escape twice in the game, then the Inter scene's button back to the title.</summary>
+        public static readonly string ToTitle = "key Escape\nkey Escape\nwait 0.1\npress InterScript.SetLoadTitle\nwait 0.1\n";
     }
 }
