@@ -43,16 +43,16 @@ namespace GameTests
             return this;
         }
 
-        /// <summary>The last printed subtree whose top line names this object, or the one `back` before it.</summary>
+        /// <summary>What the last `show` of this object printed, or the one `back` before it.</summary>
         public string Tree(string name, int back = 0)
         {
             string[] lines = Output.Replace("\r", "").Split('\n');
-            Predicate<string> names = l => l.TrimStart().StartsWith(name + " [") || l.Trim() == name;
+            Predicate<string> names = l => l.StartsWith(name + " [") || l.TrimEnd() == name;
             int top = Array.FindLastIndex(lines, names);
             for (int i = 0; i < back && top > 0; i++) { top = Array.FindLastIndex(lines, top - 1, names); }
             if (top < 0) { return null; }
-            int indent = lines[top].Length - lines[top].TrimStart().Length, end = top + 1;
-            while (end < lines.Length && lines[end].Length - lines[end].TrimStart().Length > indent) { end++; }
+            int end = top + 1;
+            while (end < lines.Length && lines[end].StartsWith(" ")) { end++; }
             return string.Join("\n", lines[top..end]);
         }
 
