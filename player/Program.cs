@@ -1,3 +1,5 @@
+// Stand-in of the Unity player: the host program that loads the scenes, runs frames and takes a
+// user's taps and keys from standard input.
 using System;
 using System.Globalization;
 using System.IO;

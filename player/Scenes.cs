@@ -1,3 +1,4 @@
+// Stand-in of the game's Unity scene files: builds each scene's blank placeholder objects.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

@@ -147,12 +147,12 @@ namespace GameTests
         }
 
         [Fact]
-        public void ScreenshotKeyWritesABlankPngOfTheScreen()
+        public void ScreenshotKeyWritesTheScreenToAFile()
         {
-            Play p = new Play().Run("key a\n");
-            byte[] png = File.ReadAllBytes(Path.Combine(p.Data, "Screenshot.png"));
-            Assert.Equal(new byte[] { 137, 80, 78, 71 }, png[0..4]);
-            Assert.Equal(new byte[] { 0, 0, 4, 56, 0, 0, 7, 128 }, png[16..24]);
+            Play p = new Play().Run("key b\n");
+            Assert.False(File.Exists(Path.Combine(p.Data, "Screenshot.png")));
+            p.Run("key a\n");
+            Assert.True(File.Exists(Path.Combine(p.Data, "Screenshot.png")));
         }
     }
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
             Engine.Frame = 0;
             Engine.QuitCalled = false;
             Engine.PendingScene = null;
-            Engine.SceneName = null;
             Directory.CreateDirectory(dataPath);
             Application.persistentDataPath = dataPath;
             Application.platform = platform;
@@ -47,7 +46,6 @@ namespace UnityEngine
         }
 
         public static bool QuitCalled { get { return Engine.QuitCalled; } }
-        public static string SceneName { get { return Engine.SceneName; } }
         public static IEnumerable<GameObject> Objects { get { return Engine.Objects; } }
 
         public static Component[] Components(GameObject o)
@@ -98,7 +96,6 @@ namespace UnityEngine
         internal static long Frame;
         internal static bool QuitCalled;
         internal static string PendingScene;
-        internal static string SceneName;
 
         internal static double Now { get { return Frame / 60.0; } }
 
@@ -119,7 +116,6 @@ namespace UnityEngine
         internal static void Load(string name)
         {
             Clear();
-            SceneName = name;
             Output.WriteLine("scene: " + name);
             building = true;
             try { Builders[name](); } finally { building = false; }

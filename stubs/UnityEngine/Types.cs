@@ -19,7 +19,6 @@ namespace UnityEngine
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0}, {1}, {2})", x, y, z); }
     }
 
     public struct Color
@@ -73,7 +72,7 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
     }
 
-    public enum ScreenOrientation { Portrait, LandscapeLeft }
+    public enum ScreenOrientation { Portrait }
 
     public static class SleepTimeout
     {
@@ -94,11 +93,11 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { WindowsPlayer, OSXPlayer, LinuxPlayer, Android, IPhonePlayer, WebGLPlayer }
+    public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WebGLPlayer }
 
     public enum SystemLanguage { English, Japanese }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable }
 
     public static class Application
     {
