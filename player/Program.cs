@@ -121,7 +121,7 @@ namespace Player
         /// <summary>Prints the active objects (inactive subtrees left out) with what a person would see.</summary>
         static void Show(GameObject from, TextWriter output)
         {
-            if (from != null) { Show(from, 0, output); return; }
+            if (from != null) { if (from.activeInHierarchy) { Show(from, 0, output); } return; }
             foreach (GameObject root in Host.Roots) { Show(root, 0, output); }
         }
 
