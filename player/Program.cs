@@ -31,9 +31,9 @@ namespace Player
             string data = "save";
             for (int i = 0; i + 1 < args.Length; i += 2)
             {
-                if (args[i] == "--platform") { platform = Enum.Parse<RuntimePlatform>(args[i + 1]); }
-                else if (args[i] == "--data") { data = args[i + 1]; }
-                else { output.WriteLine("usage: player [--platform NAME] [--data DIR]"); return 2; }
+                if (args[i] == "--platform" && Enum.TryParse(args[i + 1], out platform)) { continue; }
+                if (args[i] != "--data") { output.WriteLine("usage: player [--platform NAME] [--data DIR]"); return 2; }
+                data = args[i + 1];
             }
             Host.Reset(output, Path.GetFullPath(data), platform);
             Scenes.Register();
