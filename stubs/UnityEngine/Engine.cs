@@ -107,7 +107,11 @@ namespace UnityEngine
 
         internal static void Clear()
         {
-            foreach (GameObject o in Objects) { o.destroyed = true; }
+            foreach (GameObject o in Objects)
+            {
+                o.destroyed = true;
+                foreach (Component c in o.components) { c.destroyed = true; }
+            }
             Objects.Clear();
             Roots.Clear();
             coroutines.Clear();

@@ -46,10 +46,9 @@ namespace UnityEngine
         /// <summary>Deep-copies a GameObject with its children and components.</summary>
         public static T Instantiate<T>(T original) where T : Object
         {
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
-            GameObject copy = source.Copy(null);
+            GameObject copy = (original as GameObject).Copy(null);
             Engine.AwakeTree(copy);
-            return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
+            return copy as T;
         }
     }
 
@@ -91,11 +90,6 @@ namespace UnityEngine
                 if (c is T t) { return t; }
             }
             return null;
-        }
-
-        internal Component GetComponent(Type type)
-        {
-            return components.Find(c => type.IsInstanceOfType(c));
         }
 
         public T AddComponent<T>() where T : Component, new()
