@@ -91,7 +91,7 @@ public class UnityAds : MonoBehaviour
             {
                 LinkAdfuriTest.DebugText.text = ("NotReachable");
             }
-            NetChuuiObj.SetActive(true);
+            SetNetChuui();
         }
         else
         {

@@ -95,6 +95,11 @@ namespace GameTests
             Assert.DoesNotContain("HintPanel", tree);
             Assert.DoesNotContain("NetChuuiObj", p.Tree("CanvasObj"));
             Assert.Equal("1", p.Pref("HintCount"));
+
+            // The last door opened while the warning is up: a hint asked for during the ending leaves for Inter.
+            p = new Play().Save(("NazoFlag0", 19), ("ItemNum15", 1), ("BoxItemNum0", 15)).Run(Steps.Continue + "press GuiManager.PushHintButton\n"
+                + "press GuiManager.PushButton -41\nwait 0.5\npress UnityAds.PushNetChuiCloseButton\nwait 0.1\npress GuiManager.PushHintButton\nwait 0.1\n", "Android");
+            Assert.Contains("scene: Inter", p.Output);
         }
 
         [Fact]
