@@ -26,12 +26,14 @@ public class SoundScript : MonoBehaviour {
     public GameObject[] Eff;
     public GameObject EffObj;
     private GameObject[,] EffClone;
+    private Coroutine[,] EffCoroutine;
     private int[] Num;
     void Awake()
     {
         // Six copies per prefab: a seventh PlayEff call on the same effect restarts the oldest
         // copy.
         EffClone = new GameObject[Eff.Length,6];
+        EffCoroutine = new Coroutine[Eff.Length,6];
         Num = new int[Eff.Length];
         for (int i=0;i<Eff.Length;i++)
         {
@@ -77,10 +79,15 @@ public class SoundScript : MonoBehaviour {
             EffClone[a, Num[a]].gameObject.transform.localScale = SmallScaleL;
         }
         EffClone[a, Num[a]].GetComponent<ParticleSystem>().Play();
+        // A reused copy's earlier timer is dropped so that it cannot hide the new play.
+        if (EffCoroutine[a, Num[a]] != null)
+        {
+            StopCoroutine(EffCoroutine[a, Num[a]]);
+        }
         // With tim of zero or less the copy stays active until EffFals or EffNumFals hides it.
         if (tim > 0)
         {
-            StartCoroutine(CoPlayEff(EffClone[a, Num[a]], tim));
+            EffCoroutine[a, Num[a]] = StartCoroutine(CoPlayEff(EffClone[a, Num[a]], tim));
         }
         Num[a]++;
     }
