@@ -941,10 +941,10 @@ public class ChangeRoom : MonoBehaviour {
 		LinkGuiManager.ImageCamera.GetComponent<AmplifyColorEffect>().enabled = true;
 		LinkGuiManager.ImageCamera.GetComponent<AmplifyColorEffect>().LutBlendTexture = null;
 		LinkGuiManager.ImageCamera.GetComponent<AmplifyColorEffect>().BlendAmount = 0;
-		// A stored Color of 0, or a missing key, enables the color effect.
+		// A stored Color of 0, or a missing key, turns the color effect off, as on the title.
 		int colorChange = PlayerPrefs.GetInt("Color",0);
 		if(colorChange == 0){
-			LinkGuiManager.ImageCamera.GetComponent<AmplifyColorEffect>().enabled = true;
+			LinkGuiManager.ImageCamera.GetComponent<AmplifyColorEffect>().enabled = false;
 		}
 	
 		LinkGuiManager.RoomUIObj[64].transform.Find("-91").gameObject.SetActive(true);
