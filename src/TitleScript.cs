@@ -197,7 +197,7 @@ public class TitleScript : MonoBehaviour
         Color = PlayerPrefs.GetInt("Color", 2);
         PushColorButton(Color);
 
-        Language = PlayerPrefs.GetInt("Language", 0);
+        Language = PlayerPrefs.GetInt("Language", -1);
         StartLanguageButton(Language);
 
         PlayBGM = PlayerPrefs.GetInt("PlayBGM", 0);

@@ -8,7 +8,7 @@ namespace GameTests
         [Fact]
         public void OpeningStoryIsTypedOutAndClickedThrough()
         {
-            Play p = new Play().Run("press TitleScript.PushGameStart 1\npress TitleScript.PushLoadButton\nwait 0.7\nshow uiText\n"
+            Play p = new Play().Save(("Language", 0)).Run("press TitleScript.PushGameStart 1\npress TitleScript.PushLoadButton\nwait 0.7\nshow uiText\n"
                 + "show UIRootObj\nclick\nshow TextUiObj\n" + Steps.Clicks(9) + "wait 1\nshow UIRootObj\n");
             string typing = p.Output.Substring(p.Output.IndexOf("uiText")).Split('\n')[0];
             Assert.StartsWith("uiText [Text \"私は", typing);
@@ -70,7 +70,7 @@ namespace GameTests
         [Fact]
         public void HintOpensAtTheFirstUnsolvedPuzzleAndPagesThrough()
         {
-            Play p = new Play().Run(Steps.NewGame + "press GuiManager.PushHintButton\nshow HintPanel\npress HintScript.PushNextButton\n"
+            Play p = new Play().Save(("Language", 0)).Run(Steps.NewGame + "press GuiManager.PushHintButton\nshow HintPanel\npress HintScript.PushNextButton\n"
                 + "show HintPanel\npress HintScript.PushPreButton\nshow PageText\npress HintScript.CloaseHint\nshow CanvasObj\n");
             Assert.Contains("HintPanelTextObj [Text \"赤い魔法のビンが\\nあるぞ！\"]", p.Output);
             Assert.Contains("PageText [Text \"1/2\"]", p.Output);
@@ -133,7 +133,7 @@ namespace GameTests
             Assert.Null(p.Line("TextUiObj"));
             Assert.Null(p.Pref("NazoFlag41"));
 
-            p = new Play().Save(("NazoFlag0", 19), ("TimeCount", 3725.4f), ("TapCount", 7), ("HintCount", 2), ("ItemNum15", 1), ("BoxItemNum0", 15))
+            p = new Play().Save(("NazoFlag0", 19), ("TimeCount", 3725.4f), ("TapCount", 7), ("HintCount", 2), ("ItemNum15", 1), ("BoxItemNum0", 15), ("Language", 0))
                 .Run(Steps.Continue + "press GuiManager.PushButton -41\nwait 4\nshow TextUiObj\n" + Steps.Clicks(22)
                 + "wait 1\nshow EndPanelObj\npress GuiManager.SetReturnTitle\nwait 0.1\n");
             Assert.Contains("uiText [Text \"私", p.Output);

@@ -42,7 +42,7 @@ namespace GameTests
         [Fact]
         public void LanguageButtonSwitchesTheTitleAndTheGameToEnglish()
         {
-            Play p = new Play().Run("press TitleScript.PushSetteiButton\npress TitleScript.PushLanguageButton 1\n"
+            Play p = new Play().Save(("Language", 0)).Run("press TitleScript.PushSetteiButton\npress TitleScript.PushLanguageButton 1\n"
                 + "press TitleScript.PushSetteiModoruButton\nshow ButtonSet\n"
                 + "press TitleScript.PushGameStart 1\npress TitleScript.PushLoadButton\nwait 1\nclick\nshow TextUiObj\n");
             Assert.Contains("NewGameObjText [Text \"New Game\"]", p.Output);
@@ -62,7 +62,7 @@ namespace GameTests
         [Fact]
         public void BackupSaveKeepsProgressThatLoadBringsBackAfterANewGame()
         {
-            Play p = new Play().Run(Steps.NewGame + "press GuiManager.PushButton -1\n" + Steps.ToTitle
+            Play p = new Play().Save(("Language", 0)).Run(Steps.NewGame + "press GuiManager.PushButton -1\n" + Steps.ToTitle
                 + "press TitleScript.PushSetteiButton\npress TitleScript.PushSaveButton\npress TitleScript.PushDebugSave\n"
                 + "press TitleScript.PushSetteiModoruButton\n" + Steps.NewGame + Steps.ToTitle
                 + "show StartMenuObj\npress TitleScript.PushDebugLoad\nshow StartMenuObj\npress TitleScript.PushLoadButton\nwait 1\n"
@@ -107,7 +107,7 @@ namespace GameTests
         [Fact]
         public void HowToPlayPagesTurnAndClose()
         {
-            Play p = new Play().Run("press HowToScript.PushHowToButton\nshow PageText\nshow HowToText0\npress HowToScript.PushRightButton\nwait 2\n"
+            Play p = new Play().Save(("Language", 0)).Run("press HowToScript.PushHowToButton\nshow PageText\nshow HowToText0\npress HowToScript.PushRightButton\nwait 2\n"
                 + "show HowToRootObj\npress HowToScript.PushLeftButton\nshow PageText\npress HowToScript.PushCloseButton\nshow Canvas\n");
             Assert.Contains("PageText [Text \"1/2\"]", p.Output);
             Assert.Contains("HowToText0 [Text \"画面をタップして調べよう。\"]", p.Output);
