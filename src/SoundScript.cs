@@ -134,7 +134,7 @@ public class SoundScript : MonoBehaviour {
         {
             for(int j=0;j<EffClone.GetLength(1);j++)
             {
-                EffClone[i,j] = Instantiate(Eff[i]) as GameObject;
+                EffClone[i,j] = Instantiate(Eff[i]);
                 EffClone[i,j].transform.parent = EffObj.transform;
                 EffClone[i, j].SetActive(false);
             }

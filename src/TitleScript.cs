@@ -159,7 +159,7 @@ public class TitleScript : MonoBehaviour
 
     void Start()
     {
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Application.targetFrameRate = 60;
         ImageCamera.GetComponent<AmplifyColorEffect>().enabled = false;
 
@@ -533,17 +533,17 @@ public class TitleScript : MonoBehaviour
             {
                 // For example, an original 1080x1920 screen becomes 720x1280 at 2/3, 540x960 at
                 // 1/2 and 360x640 at 1/3.
-                float ScreenRate = (float)(2.0f / 3.0f);
+                float ScreenRate = 2.0f / 3.0f;
                 SetScreenChange(ScreenRate);
             }
             else if (a == 2)
             {
-                float ScreenRate = (float)(1.0f / 2.0f);
+                float ScreenRate = 1.0f / 2.0f;
                 SetScreenChange(ScreenRate);
             }
             else if (a == 3)
             {
-                float ScreenRate = (float)(1.0f / 3.0f);
+                float ScreenRate = 1.0f / 3.0f;
                 SetScreenChange(ScreenRate);
             }
         }
@@ -569,17 +569,17 @@ public class TitleScript : MonoBehaviour
             }
             else if (a == 1)
             {
-                float ScreenRate = (float)(2.0f / 3.0f);
+                float ScreenRate = 2.0f / 3.0f;
                 SetScreenChange(ScreenRate);
             }
             else if (a == 2)
             {
-                float ScreenRate = (float)(1.0f / 2.0f);
+                float ScreenRate = 1.0f / 2.0f;
                 SetScreenChange(ScreenRate);
             }
             else if (a == 3)
             {
-                float ScreenRate = (float)(1.0f / 3.0f);
+                float ScreenRate = 1.0f / 3.0f;
                 SetScreenChange(ScreenRate);
             }
         }
