@@ -354,7 +354,6 @@ public class ChangeRoom : MonoBehaviour {
 		if(NazoFlag[ChangeZ0] > 0){
 			int i = 0;
 			int currentNo = Z0Current;
-			int backNo = Z0Back;
 			// The Z0 slots use flags in pairs starting at ChangeZ0. The even offset (ChangeZ0 +
 			// i*2) holds which of the four variants is placed. The odd offset (ChangeZ0 + 1 + i*2)
 			// is a one-shot "take it back" request. With ChangeZ0 = 31 and i = 0, these are flags
@@ -399,13 +398,8 @@ public class ChangeRoom : MonoBehaviour {
 		if(NazoFlag[ChangeZ0+1]==1){
 			int i = 0;
 			int currentRoom = Z0Current;
-			int backRoom = Z0Back;
 			int NazoFlagNo = ChangeZ0+i*2;
 			int NazoFlagNo2 = ChangeZ0+1+i*2;
-			int i0 = Z0Item0;
-			int i1 = Z0Item1;
-			int i2 = Z0Item2;
-			int i3 = Z0Item3;
 			string LinkRoomName = "-"+NazoFlagNo.ToString();
 			string LinkRoomName2 = "-"+NazoFlagNo2.ToString();
 			string s0 = i.ToString();
@@ -416,19 +410,19 @@ public class ChangeRoom : MonoBehaviour {
 			// The item is returned only if the item box has room. Otherwise the full-box notice is
 			// shown, input is locked, and the placed variant stays.
 			if(LinkItemBox.CheckItemBoxEmpty()){
-				int itemNo = i0;
+				int itemNo = Z0Item0;
 				// The later checks override the earlier ones, so the deepest active variant wins.
 				// With defaults, Z→13, ZZ→10, ZZZ→12, ZZZZ→11. If none is active, Z0Item0 is used.
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZName+s0).gameObject.activeSelf){
-					itemNo = i1;
+					itemNo = Z0Item1;
 				}
 				
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZZName+s0).gameObject.activeSelf){
-					itemNo = i2;
+					itemNo = Z0Item2;
 				}
 				
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZZZName+s0).gameObject.activeSelf){
-					itemNo = i3;
+					itemNo = Z0Item3;
 				}
 				
 				LinkItemBox.SetItemReturn(itemNo);
@@ -460,7 +454,6 @@ public class ChangeRoom : MonoBehaviour {
 		if(NazoFlag[ChangeZ0+2] > 0){
 			int i = 1;
 			int currentNo = Z0Current;
-			int backNo = Z0Back;
 			int NazoFlagNo = ChangeZ0+i*2;
 			int NazoFlagNo2 = ChangeZ0+1+i*2;
 			string LinkRoomName = "-"+NazoFlagNo.ToString();
@@ -493,13 +486,8 @@ public class ChangeRoom : MonoBehaviour {
 		if(NazoFlag[ChangeZ0+3]==1){
 			int i = 1;
 			int currentRoom = Z0Current;
-			int backRoom = Z0Back;
 			int NazoFlagNo = ChangeZ0+i*2;
 			int NazoFlagNo2 = ChangeZ0+1+i*2;
-			int i0 = Z0Item0;
-			int i1 = Z0Item1;
-			int i2 = Z0Item2;
-			int i3 = Z0Item3;
 			string LinkRoomName = "-"+NazoFlagNo.ToString();
 			string LinkRoomName2 = "-"+NazoFlagNo2.ToString();
 			string s0 = i.ToString();
@@ -508,17 +496,17 @@ public class ChangeRoom : MonoBehaviour {
 			string ZZZName = "ZZZ";
 			string ZZZZName = "ZZZZ";
 			if(LinkItemBox.CheckItemBoxEmpty()){
-				int itemNo = i0;
+				int itemNo = Z0Item0;
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZName+s0).gameObject.activeSelf){
-					itemNo = i1;
+					itemNo = Z0Item1;
 				}
 				
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZZName+s0).gameObject.activeSelf){
-					itemNo = i2;
+					itemNo = Z0Item2;
 				}
 				
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZZZName+s0).gameObject.activeSelf){
-					itemNo = i3;
+					itemNo = Z0Item3;
 				}
 				
 				LinkItemBox.SetItemReturn(itemNo);
@@ -546,7 +534,6 @@ public class ChangeRoom : MonoBehaviour {
 		if(NazoFlag[ChangeZ0+4] > 0){
 			int i = 2;
 			int currentNo = Z0Current;
-			int backNo = Z0Back;
 			int NazoFlagNo = ChangeZ0+i*2;
 			int NazoFlagNo2 = ChangeZ0+1+i*2;
 			string LinkRoomName = "-"+NazoFlagNo.ToString();
@@ -579,13 +566,8 @@ public class ChangeRoom : MonoBehaviour {
 		if(NazoFlag[ChangeZ0+5]==1){
 			int i = 2;
 			int currentRoom = Z0Current;
-			int backRoom = Z0Back;
 			int NazoFlagNo = ChangeZ0+i*2;
 			int NazoFlagNo2 = ChangeZ0+1+i*2;
-			int i0 = Z0Item0;
-			int i1 = Z0Item1;
-			int i2 = Z0Item2;
-			int i3 = Z0Item3;
 			string LinkRoomName = "-"+NazoFlagNo.ToString();
 			string LinkRoomName2 = "-"+NazoFlagNo2.ToString();
 			string s0 = i.ToString();
@@ -595,17 +577,17 @@ public class ChangeRoom : MonoBehaviour {
 			string ZZZZName = "ZZZZ";
 			
 			if(LinkItemBox.CheckItemBoxEmpty()){
-				int itemNo = i0;
+				int itemNo = Z0Item0;
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZName+s0).gameObject.activeSelf){
-					itemNo = i1;
+					itemNo = Z0Item1;
 				}
 				
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZZName+s0).gameObject.activeSelf){
-					itemNo = i2;
+					itemNo = Z0Item2;
 				}
 				
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZZZName+s0).gameObject.activeSelf){
-					itemNo = i3;
+					itemNo = Z0Item3;
 				}
 				
 				LinkItemBox.SetItemReturn(itemNo);
@@ -633,7 +615,6 @@ public class ChangeRoom : MonoBehaviour {
 		if(NazoFlag[ChangeZ0+6] > 0){
 			int i = 3;
 			int currentNo = Z0Current;
-			int backNo = Z0Back;
 			int NazoFlagNo = ChangeZ0+i*2;
 			int NazoFlagNo2 = ChangeZ0+1+i*2;
 			string LinkRoomName = "-"+NazoFlagNo.ToString();
@@ -666,13 +647,8 @@ public class ChangeRoom : MonoBehaviour {
 		if(NazoFlag[ChangeZ0+7]==1){
 			int i = 3;
 			int currentRoom = Z0Current;
-			int backRoom = Z0Back;
 			int NazoFlagNo = ChangeZ0+i*2;
 			int NazoFlagNo2 = ChangeZ0+1+i*2;
-			int i0 = Z0Item0;
-			int i1 = Z0Item1;
-			int i2 = Z0Item2;
-			int i3 = Z0Item3;
 			string LinkRoomName = "-"+NazoFlagNo.ToString();
 			string LinkRoomName2 = "-"+NazoFlagNo2.ToString();
 			string s0 = i.ToString();
@@ -682,17 +658,17 @@ public class ChangeRoom : MonoBehaviour {
 			string ZZZZName = "ZZZZ";
 			
 			if(LinkItemBox.CheckItemBoxEmpty()){
-				int itemNo = i0;
+				int itemNo = Z0Item0;
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZName+s0).gameObject.activeSelf){
-					itemNo = i1;
+					itemNo = Z0Item1;
 				}
 				
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZZName+s0).gameObject.activeSelf){
-					itemNo = i2;
+					itemNo = Z0Item2;
 				}
 				
 				if(LinkGuiManager.RoomObj[currentRoom].transform.Find(ZZZZName+s0).gameObject.activeSelf){
-					itemNo = i3;
+					itemNo = Z0Item3;
 				}
 				
 				LinkItemBox.SetItemReturn(itemNo);
@@ -731,7 +707,6 @@ public class ChangeRoom : MonoBehaviour {
 			string s3 = "3";
 
 			int currentRoom = Z0Current;
-			int backRoom = Z0Back;
 			int NazoFlagNo = ChangeZ0;
 			int NazoFlagNo2 = ChangeZ0+1;
 			int NazoFlagNo3 = ChangeZ0+2;
@@ -826,7 +801,6 @@ public class ChangeRoom : MonoBehaviour {
 		int NazoFlagNo9 = ChangeZ0+8;
 
 		int currentRoom = Z0Current;
-		int backRoom = Z0Back;
 
 
 		string ZName = "Z";

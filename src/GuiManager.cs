@@ -469,7 +469,6 @@ public class GuiManager : MonoBehaviour {
 
     IEnumerator CoKinokoEff(int num) {
         isMove = false;
-        string pp = string.Empty + num;
         RoomObj[3].transform.Find("Bottle_B").gameObject.SetActive(true);
         yield return new WaitForSeconds(2);
         RoomObj[3].transform.Find("Bottle_B").gameObject.SetActive(false);
