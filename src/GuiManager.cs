@@ -971,15 +971,15 @@ public class GuiManager : MonoBehaviour {
     IEnumerator CoCheckPenPenSound() {
         int now = LinkChangeRoom.Z0Current;
 
-        string txt1 = "Z";
-        string txt11 = "ZZ";
-        string txt111 = "ZZZ";
-        string txt1111 = "ZZZZ";
+        string ZName = "Z";
+        string ZZName = "ZZ";
+        string ZZZName = "ZZZ";
+        string ZZZZName = "ZZZZ";
 
-        string txt2 = "0";
-        string txt22 = "1";
-        string txt222 = "2";
-        string txt2222 = "3";
+        string s0 = "0";
+        string s1 = "1";
+        string s2 = "2";
+        string s3 = "3";
 
         isSoundUseItem = true;
         // Waiting one frame lets the state changes that SetRoom makes after ChackUseItem returns
@@ -988,10 +988,10 @@ public class GuiManager : MonoBehaviour {
 
         // The thunder effect plays only when all four marker children are active in the current Z0
         // room. Otherwise the normal use sound plays.
-        if (RoomObj[now].transform.Find(txt1 + txt2).gameObject.activeSelf &&
-           RoomObj[now].transform.Find(txt11 + txt22).gameObject.activeSelf &&
-           RoomObj[now].transform.Find(txt111 + txt222).gameObject.activeSelf &&
-           RoomObj[now].transform.Find(txt1111 + txt2222).gameObject.activeSelf) {
+        if (RoomObj[now].transform.Find(ZName + s0).gameObject.activeSelf &&
+           RoomObj[now].transform.Find(ZZName + s1).gameObject.activeSelf &&
+           RoomObj[now].transform.Find(ZZZName + s2).gameObject.activeSelf &&
+           RoomObj[now].transform.Find(ZZZZName + s3).gameObject.activeSelf) {
             LinkChangeRoom.SetEffect(EffPosObj.transform.Find("39").gameObject, "0", 2, 2f, 0.6f);
             LinkPuzzleScript.ThunderSound();
         } else {

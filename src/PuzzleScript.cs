@@ -701,7 +701,7 @@ public class PuzzleScript : MonoBehaviour
         }
 
         // Counts how many buttons are in state "1"; this count picks the item picture.
-        int AppleColter = 0;
+        int AppleCount = 0;
 
         int Num = int.Parse(AppleButtonImage[a].GetComponent<Image>().sprite.name);
         Num++;
@@ -715,16 +715,16 @@ public class PuzzleScript : MonoBehaviour
         {
             if (AppleButtonImage[i].GetComponent<Image>().sprite.name =="1")
             {
-                AppleColter++;
+                AppleCount++;
             }
         }
 
         // At most six buttons may be lit: a press that would light a seventh is undone on that
         // same button and the count drops back to six, so AppleItemSprite needs indices 0..6.
-        if (AppleColter == 7)
+        if (AppleCount == 7)
         {
             AppleButtonImage[a].GetComponent<Image>().sprite = AppleButtonSprite[0];
-            AppleColter--;
+            AppleCount--;
         }
 
         // Finds the inventory slot holding item 22. If none is found, DelNum stays 0 and slot 0's
@@ -738,7 +738,7 @@ public class PuzzleScript : MonoBehaviour
                 break;
             }
         }    
-        LinkItemBox.ItemBoxObj[DelNum].transform.Find("ItemImage").gameObject.GetComponent<Image>().sprite = LinkItemBox.AppleItemSprite[AppleColter];
+        LinkItemBox.ItemBoxObj[DelNum].transform.Find("ItemImage").gameObject.GetComponent<Image>().sprite = LinkItemBox.AppleItemSprite[AppleCount];
 
         // The solution lights exactly six buttons, the same limit the seventh-press rule keeps, so
         // it is always reachable.
