@@ -2,7 +2,7 @@ using Xunit;
 
 namespace GameTests
 {
-    /// <summary>The rules the jobs rest on: how a game starts, the Bak keys, the hint level, a full box.</summary>
+    /// <summary>The rules the game rests on: how a game starts, the Bak keys, the hint level, a full box.</summary>
     public class RuleTests
     {
         static readonly (string, object)[] Progress = { ("FirstTime", 1), ("NazoFlag0", 1), ("NazoFlag1", 1), ("ItemNum1", 1), ("BoxItemNum0", 1), ("TapCount", 9) };
