@@ -29,8 +29,8 @@ public class InterScript : MonoBehaviour
 	public void SetInterstitial(){
 		GameObject uobj = GameObject.Find ("AdfurikunMovieInterstitialUtility");
 		if (uobj != null) {
-			AdfurikunMovieInterstitialUtility scriptsetscreen = uobj.GetComponent<AdfurikunMovieInterstitialUtility> ();
-			scriptsetscreen.playMovieInterstitial ();
+			AdfurikunMovieInterstitialUtility LinkAdfurikunMovieInterstitialUtility = uobj.GetComponent<AdfurikunMovieInterstitialUtility> ();
+			LinkAdfurikunMovieInterstitialUtility.playMovieInterstitial ();
 		}
 	}
 	public void PlaySound(int a, float vol){

@@ -71,8 +71,8 @@ public class TextController : MonoBehaviour
     void Start()
     {
         // A ResetData of 1 selects the opening story set instead of the default set 0.
-        int FirstInt = PlayerPrefs.GetInt("ResetData", 0);
-        if (FirstInt == 1)
+        int ResetFlag = PlayerPrefs.GetInt("ResetData", 0);
+        if (ResetFlag == 1)
         {
             TextNum = 2;
         }
