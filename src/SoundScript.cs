@@ -33,7 +33,7 @@ public class SoundScript : MonoBehaviour {
         // Six copies per prefab: a seventh PlayEff call on the same effect restarts the oldest
         // copy.
         EffClone = new GameObject[Eff.Length,6];
-        EffCoroutine = new Coroutine[Eff.Length,6];
+        EffCoroutine = new Coroutine[Eff.Length,EffClone.GetLength(1)];
         Num = new int[Eff.Length];
         for (int i=0;i<Eff.Length;i++)
         {
